@@ -1,0 +1,7 @@
+public enum NoteType
+{
+    Armory,
+    Kitchen,
+    DungeonCellA,
+    DungeonCellB
+}
