@@ -29,7 +29,7 @@ public static class Host
         }
     }
 
-    /// <summary>Clears the engine and loads the named scene, as starting the game does.</summary>
+    /// <summary>Clears the engine, loads the named scene and runs its first frame, as starting the game does.</summary>
     public static void Start(string sceneName)
     {
         EngineLoop.Reset();
@@ -38,6 +38,7 @@ public static class Host
         Application.quitting += Quit;
         quit = false;
         SceneManager.LoadScene(sceneName);
+        EngineLoop.Step(0f);
         Frames(FrameSeconds);
     }
 
