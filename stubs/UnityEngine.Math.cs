@@ -209,9 +209,8 @@ namespace UnityEngine
     /// <summary>Seeded with a fixed number, so a run repeats.</summary>
     public static class Random
     {
-        static System.Random random = new System.Random(1);
+        static readonly System.Random random = new System.Random(1);
 
-        public static void InitState(int seed) => random = new System.Random(seed);
         public static int Range(int minInclusive, int maxExclusive) => minInclusive >= maxExclusive ? minInclusive : random.Next(minInclusive, maxExclusive);
         static float Value => (float)random.NextDouble() * 2f - 1f;
 
