@@ -116,11 +116,12 @@ public class GameManager : Singleton<GameManager>
 	}
 	public void OnStealKey(DoorKey lootedKey)
 	{
-		// Key value adds to valueStolen, but objectives are rechecked only from OnSteal.
+		// Key value adds to valueStolen, so the value objective is rechecked as in OnSteal.
 		valueStolen += lootedKey.GetValue();
 		keys.Remove(keys.Find(key => key == lootedKey));
 		collectedKeys.Add(lootedKey);
 		remainingLootPercent = CalculateRemainingLootPercentage();
+		UpdateObjective("StealXAmount");
 		hudController.ShowNotification($"Picked up {lootedKey.GetKeyType()} key!");
 		hudController.UpdateLoot();
 	}
