@@ -43,6 +43,9 @@ public class InteractableNote : InteractableObject
 		switch (noteType)
 		{
 			case NoteType.Armory:
+			case NoteType.Kitchen:
+			case NoteType.DungeonCellA:
+			case NoteType.DungeonCellB:
 				// Ignores repeat interacts while this note is already open.
 				if (isPaused)
 					return;
@@ -61,19 +64,7 @@ public class InteractableNote : InteractableObject
 
 
 				PlayInteractSfx();
-				textChild.text = "Be certain to abide by our routine shift schedule. \nRain is not a reason not to hear the bell, nor is it a valid excuse to forgo exterior rounds.\nOur Lord's absence does not justify slacking off.";
-				break;
-
-			// Only Armory notes do anything; the other types fall through with no effect.
-			case NoteType.Kitchen:
-
-				break;
-
-			case NoteType.DungeonCellA:
-
-				break;
-			case NoteType.DungeonCellB:
-
+				textChild.text = noteType != NoteType.Armory ? noteText : "Be certain to abide by our routine shift schedule. \nRain is not a reason not to hear the bell, nor is it a valid excuse to forgo exterior rounds.\nOur Lord's absence does not justify slacking off.";
 				break;
 
 			default:
