@@ -63,10 +63,13 @@ public static class Host
                 Frames(Number(words[1]));
                 return;
             case "key":
-                Input.PressKey(Enum.Parse<KeyCode>(words[1], true));
-                break;
             case "button":
-                Input.PressButton(words[1]);
+                // Several names press in the same frame; "key" and "button" switch what follows.
+                bool keys = false;
+                foreach (string word in words)
+                    if (word == "key" || word == "button") keys = word == "key";
+                    else if (keys) Input.PressKey(Enum.Parse<KeyCode>(word, true));
+                    else Input.PressButton(word);
                 break;
             case "action":
                 Action(words[1]).Perform();
