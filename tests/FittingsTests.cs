@@ -41,8 +41,9 @@ public class FittingsTests
     public void BillboardsFaceTheCameraAndTheChandelierTurnsAtItsSpeed()
     {
         Game.Load("Alpha");
+        Quaternion before = Host.Find("Chandelier").transform.localRotation;
         Game.Run("wait 1");
-        Turned(Quaternion.Euler(0f, 90f, 0f), "Chandelier");
+        Turned(before * Quaternion.Euler(0f, 90f, 0f), "Chandelier");
 
         Game.Stand(0f, 3f, 0f);
         Game.Run("look 30 -20");
