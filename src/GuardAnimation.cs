@@ -29,7 +29,7 @@ public class GuardAnimation : MonoBehaviour
     }
 
     /// <summary>
-    /// Raises image alpha over fadeDuration, then loads Results; a duration of 0 loads at once.
+    /// Raises image alpha over fadeDuration, then reports the catch; a duration of 0 reports at once.
     /// </summary>
     IEnumerator Fader()
     {
@@ -46,8 +46,8 @@ public class GuardAnimation : MonoBehaviour
             yield return null;
         }
 
-        // Results must be in the build's scene list for loading by name.
-        SceneManager.LoadScene("Results");
+        // The catch is reported: GameManager stops the timer and loads Results.
+        Singleton<GameManager>.Instance.OnPlayerCaught();
     }
 
     public void GuardWalk()
