@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Maps EnemyChase state to walk animation each frame and runs the caught sequence.
+/// Maps EnemyChase state to walk and run animation each frame and runs the caught sequence.
 /// </summary>
 public class GuardController : MonoBehaviour
 {
@@ -47,6 +47,8 @@ public class GuardController : MonoBehaviour
         else{
             guardAnimation.StopGuardWalk();
         }
+        if (shouldRun) guardAnimation.GuardRun();
+        else guardAnimation.StopGuardRun();
     }
 
 
