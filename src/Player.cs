@@ -61,9 +61,10 @@ public class Player : MonoBehaviour
     private void TurnTowardGuard()
     {
         transform.rotation = GetLookDirectionOfPlayer(guardController.gameObject.transform.position - transform.position);
-        // Passes the guard's world position, not a direction from the player, into the pitch
-        // calculation.
-        fpc.CinemachineCameraTarget.transform.localRotation = GetPlayerCameraPitch(guardController.gameObject.transform.position);
+        // Pitch takes the drop from the camera target to the guard as y (positive looks down)
+        // over the flat distance as z.
+        Vector3 toGuard = guardController.gameObject.transform.position - fpc.CinemachineCameraTarget.transform.position;
+        fpc.CinemachineCameraTarget.transform.localRotation = GetPlayerCameraPitch(new Vector3(0f, -toGuard.y, new Vector3(toGuard.x, 0f, toGuard.z).magnitude));
     }
 
     public void EnableMovementAndJump()
