@@ -136,6 +136,7 @@ public class EnemyChase1 : MonoBehaviour
     {
         if (other.CompareTag("Player"))
         {
+            playerInSight = false;
             Vector3 direction = (other.transform.position - agent.transform.position).normalized;
             float angle = Vector3.Angle(agent.transform.forward, direction);
             if (angle <= viewAngle * 0.5f && angle >= -viewAngle * 0.5f &&
