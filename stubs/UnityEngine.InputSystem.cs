@@ -25,16 +25,23 @@ namespace UnityEngine.InputSystem
         /// <summary>The host holds a value on the action, as a stick or mouse would.</summary>
         public void Hold(object heldValue) => value = heldValue;
 
-        /// <summary>The host performs the action once; a disabled action fires nothing.</summary>
+        /// <summary>
+        /// The host performs the action once; a disabled action fires nothing. A callback's
+        /// exception is logged, and the game goes on.
+        /// </summary>
         public void Perform()
         {
-            if (enabled) performed?.Invoke(new CallbackContext { action = this });
+            try
+            {
+                if (enabled) performed?.Invoke(default);
+            }
+            catch (Exception e)
+            {
+                Debug.LogError(e);
+            }
         }
 
-        public struct CallbackContext
-        {
-            public InputAction action { get; internal set; }
-        }
+        public struct CallbackContext { }
     }
 
     public class InputActionAsset

@@ -51,10 +51,8 @@ namespace UnityEngine
 
     public class ControllerColliderHit
     {
-        public CharacterController controller { get; internal set; }
         public Collider collider { get; internal set; }
         public Vector3 moveDirection { get; internal set; }
-        public GameObject gameObject => collider.gameObject;
     }
 
     /// <summary>An upright box of radius and height that walks, stopping at solid colliders.</summary>
@@ -95,7 +93,7 @@ namespace UnityEngine
                 if (blocker != null)
                 {
                     if (axis == 1 && delta < 0f) blockedDown = true;
-                    EngineLoop.SendToObject(gameObject, "OnControllerColliderHit", new ControllerColliderHit { controller = this, collider = blocker, moveDirection = motion.normalized });
+                    EngineLoop.SendToObject(gameObject, "OnControllerColliderHit", new ControllerColliderHit { collider = blocker, moveDirection = motion.normalized });
                     continue;
                 }
                 position = next;
@@ -128,8 +126,6 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
-        public Transform transform => collider.transform;
     }
 
     public static class Physics
@@ -184,7 +180,7 @@ namespace UnityEngine
                 if (Enter(c.Box(c.transform.position), origin, d, out float t) && t <= nearest)
                 {
                     nearest = t;
-                    hitInfo = new RaycastHit { collider = c, point = origin + d * t, distance = t };
+                    hitInfo = new RaycastHit { collider = c, point = origin + d * t };
                 }
             }
             return hitInfo.collider != null;
