@@ -25,6 +25,17 @@ namespace UnityEngine
         public static Vector3 forward => new Vector3(0f, 0f, 1f);
         public static Vector3 right => new Vector3(1f, 0f, 0f);
 
+        public float this[int index]
+        {
+            get => index == 0 ? x : index == 1 ? y : z;
+            set
+            {
+                if (index == 0) x = value;
+                else if (index == 1) y = value;
+                else z = value;
+            }
+        }
+
         public float sqrMagnitude => x * x + y * y + z * z;
         public float magnitude => MathF.Sqrt(sqrMagnitude);
         public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;

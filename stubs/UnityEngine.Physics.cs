@@ -33,17 +33,17 @@ namespace UnityEngine
 
         internal override (Vector3 min, Vector3 max) Box(Vector3 position)
         {
-            Quaternion rotation = transform.rotation;
             Vector3 min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue), max = -min;
             for (int corner = 0; corner < 8; corner++)
             {
-                Vector3 local = center + new Vector3(
-                    size.x * ((corner & 1) == 0 ? -0.5f : 0.5f),
-                    size.y * ((corner & 2) == 0 ? -0.5f : 0.5f),
-                    size.z * ((corner & 4) == 0 ? -0.5f : 0.5f));
-                Vector3 p = position + rotation * local;
-                min = new Vector3(MathF.Min(min.x, p.x), MathF.Min(min.y, p.y), MathF.Min(min.z, p.z));
-                max = new Vector3(MathF.Max(max.x, p.x), MathF.Max(max.y, p.y), MathF.Max(max.z, p.z));
+                Vector3 local = center;
+                for (int axis = 0; axis < 3; axis++) local[axis] += size[axis] * (((corner >> axis) & 1) - 0.5f);
+                Vector3 p = position + transform.rotation * local;
+                for (int axis = 0; axis < 3; axis++)
+                {
+                    min[axis] = MathF.Min(min[axis], p[axis]);
+                    max[axis] = MathF.Max(max[axis], p[axis]);
+                }
             }
             return (min, max);
         }
@@ -81,9 +81,10 @@ namespace UnityEngine
             bool blockedDown = false;
             for (int axis = 0; axis < 3; axis++)
             {
-                float delta = axis == 0 ? motion.x : axis == 1 ? motion.y : motion.z;
+                float delta = motion[axis];
                 if (delta == 0f) continue;
-                Vector3 next = position + (axis == 0 ? new Vector3(delta, 0f, 0f) : axis == 1 ? new Vector3(0f, delta, 0f) : new Vector3(0f, 0f, delta));
+                Vector3 next = position;
+                next[axis] += delta;
                 if (next.y < 0f)
                 {
                     next.y = 0f;
@@ -192,14 +193,12 @@ namespace UnityEngine
             float tExit = float.MaxValue;
             for (int axis = 0; axis < 3; axis++)
             {
-                float origin = axis == 0 ? o.x : axis == 1 ? o.y : o.z, dir = axis == 0 ? d.x : axis == 1 ? d.y : d.z;
-                float min = axis == 0 ? box.min.x : axis == 1 ? box.min.y : box.min.z, max = axis == 0 ? box.max.x : axis == 1 ? box.max.y : box.max.z;
-                if (Mathf.Abs(dir) < 1e-9f)
+                if (Mathf.Abs(d[axis]) < 1e-9f)
                 {
-                    if (origin < min || origin > max) return false;
+                    if (o[axis] < box.min[axis] || o[axis] > box.max[axis]) return false;
                     continue;
                 }
-                float t1 = (min - origin) / dir, t2 = (max - origin) / dir;
+                float t1 = (box.min[axis] - o[axis]) / d[axis], t2 = (box.max[axis] - o[axis]) / d[axis];
                 tEnter = Math.Max(tEnter, Math.Min(t1, t2));
                 tExit = Math.Min(tExit, Math.Max(t1, t2));
             }
