@@ -117,13 +117,13 @@ public static class Host
     /// <summary>Calls a method by name on a component of the object, as a UI button or slider does.</summary>
     static void Click(string objectName, string method, string argument)
     {
-        MonoBehaviour target = Find(objectName)?.transform.GetComponents<MonoBehaviour>().FirstOrDefault(c => c.GetType().GetMethod(method) != null);
-        if (target == null)
+        (MonoBehaviour target, MethodInfo found) = Find(objectName)?.transform.GetComponents<MonoBehaviour>()
+            .Select(c => (c, c.GetType().GetMethod(method))).FirstOrDefault(pair => pair.Item2 != null) ?? default;
+        if (found == null)
         {
             Console.WriteLine($"Nothing to click: {objectName} {method}");
             return;
         }
-        MethodInfo found = target.GetType().GetMethod(method);
         found.Invoke(target, found.GetParameters().Length == 0 ? null : new object[] { Number(argument) });
     }
 
