@@ -54,7 +54,7 @@ public static class Host
             EngineLoop.Step(FrameSeconds);
     }
 
-    /// <summary>Runs one command: wait, key, button, action, move, look, sprint, crouch, click or show.</summary>
+    /// <summary>Runs one command: wait, key, button, hold, action, move, look, sprint, crouch, click or show.</summary>
     public static void Run(string line)
     {
         string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -71,6 +71,11 @@ public static class Host
                     if (word == "key" || word == "button") keys = word == "key";
                     else if (keys) Input.PressKey(Enum.Parse<KeyCode>(word, true));
                     else Input.PressButton(word);
+                break;
+            case "hold":
+                // hold key K on|off, hold button NAME on|off: down across frames until let go.
+                if (words[1] == "key") Input.HoldKey(Enum.Parse<KeyCode>(words[2], true), words[3] == "on");
+                else Input.HoldButton(words[2], words[3] == "on");
                 break;
             case "action":
                 Action(words[1]).Perform();

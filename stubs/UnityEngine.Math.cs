@@ -244,22 +244,49 @@ namespace UnityEngine
 
     public enum KeyCode { None, C, E, Escape, LeftShift, RightShift }
 
-    /// <summary>Legacy input: a key or button is down in the one frame after the host presses it.</summary>
+    /// <summary>
+    /// Legacy input: a key or button is down in the one frame after the host presses it, and held
+    /// until the host lets go of it.
+    /// </summary>
     public static class Input
     {
         static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         static readonly HashSet<string> buttonsDown = new HashSet<string>();
+        static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>();
+        static readonly HashSet<string> buttonsHeld = new HashSet<string>();
 
         public static void PressKey(KeyCode key) => keysDown.Add(key);
         public static void PressButton(string buttonName) => buttonsDown.Add(buttonName);
 
+        /// <summary>Keeps a key or button down across frames, pressed in the first, or lets go of it.</summary>
+        public static void HoldKey(KeyCode key, bool held)
+        {
+            if (!held) keysHeld.Remove(key);
+            else if (keysHeld.Add(key)) PressKey(key);
+        }
+
+        public static void HoldButton(string buttonName, bool held)
+        {
+            if (!held) buttonsHeld.Remove(buttonName);
+            else if (buttonsHeld.Add(buttonName)) PressButton(buttonName);
+        }
+
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
         public static bool GetButtonDown(string buttonName) => buttonsDown.Contains(buttonName);
+        public static bool GetKey(KeyCode key) => keysDown.Contains(key) || keysHeld.Contains(key);
+        public static bool GetButton(string buttonName) => buttonsDown.Contains(buttonName) || buttonsHeld.Contains(buttonName);
 
         internal static void EndFrame()
         {
             keysDown.Clear();
             buttonsDown.Clear();
+        }
+
+        internal static void Reset()
+        {
+            EndFrame();
+            keysHeld.Clear();
+            buttonsHeld.Clear();
         }
     }
 
