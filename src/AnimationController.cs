@@ -36,11 +36,10 @@ public class AnimationController : MonoBehaviour
 
     private void PlayerRunAnim()
     {
-        if (Input.GetButtonDown("Walk"))
+        if (Input.GetButton("Walk"))
         {
-            // Running needs Walk and Shift both pressed in the same frame, since both are
-            // press-edge checks.
-            if (Input.GetKeyDown(KeyCode.LeftShift) || Input.GetKeyDown(KeyCode.RightShift))
+            // Running needs Walk and Shift both held, whichever was pressed first.
+            if (Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift))
             {
                 player_animator.SetBool(running, true);
             }

@@ -87,7 +87,7 @@ public class FittingsTests
     }
 
     [Fact]
-    public void ThePlayersAnimatorWalksRunsOnlyWithShiftInTheSameFrameJumpsAndCrouches()
+    public void ThePlayersAnimatorWalksRunsWithShiftAndWalkBothDownJumpsAndCrouches()
     {
         Game.Load("Alpha");
         Animator animator = Game.Get<Animator>("Player");
@@ -96,6 +96,14 @@ public class FittingsTests
         Assert.False(animator.GetBool("IsRunning"));
         Game.Run("button Walk key LeftShift", "button Jump", "key C");
         Assert.True(animator.GetBool("IsRunning") && animator.GetBool("IsJumping") && animator.GetBool("IsCrouching"));
+
+        // Shift held while Walk is pressed, or Walk held while Shift is pressed, runs too.
+        foreach ((string held, string pressed) in new[] { ("key LeftShift", "button Walk"), ("button Walk", "key LeftShift") })
+        {
+            Game.Load("Alpha");
+            Game.Run($"hold {held} on", "wait 0.1", pressed);
+            Assert.True(Game.Get<Animator>("Player").GetBool("IsRunning"), held);
+        }
     }
 
     [Fact]
