@@ -94,6 +94,10 @@ public class DoorInteractable : MonoBehaviour
 		{
 			StopCoroutine(currentCoroutineA);
 		}
+		if (currentCoroutineB != null)
+		{
+			StopCoroutine(currentCoroutineB);
+		}
 		// Restarting flips isOpen again and turns from wherever the door currently is.
 		currentCoroutineA = StartCoroutine(ToggleDoorA());
 	}
@@ -103,6 +107,10 @@ public class DoorInteractable : MonoBehaviour
 		if (currentCoroutineB != null)
 		{
 			StopCoroutine(currentCoroutineB);
+		}
+		if (currentCoroutineA != null)
+		{
+			StopCoroutine(currentCoroutineA);
 		}
 		currentCoroutineB = StartCoroutine(ToggleDoorB());
 	}

@@ -51,14 +51,18 @@ public class DoorScriptMod : MonoBehaviour
     }
 
     /// <summary>
-    /// Restarting stops only the A coroutine, so a B swing already running keeps fighting this one
-    /// over the same transform.
+    /// Restarting stops the A coroutine and any B swing already running, so only this one turns
+    /// the door.
     /// </summary>
     public void ToggleDoorStopA()
     {
         if (currentCoroutineA != null)
         {
             StopCoroutine(currentCoroutineA);           
+        }
+        if (currentCoroutineB != null)
+        {
+            StopCoroutine(currentCoroutineB);
         }
         currentCoroutineA = StartCoroutine(ToggleDoorA());
     }
@@ -68,6 +72,10 @@ public class DoorScriptMod : MonoBehaviour
         if (currentCoroutineB != null)
         {
             StopCoroutine(currentCoroutineB);
+        }
+        if (currentCoroutineA != null)
+        {
+            StopCoroutine(currentCoroutineA);
         }
         currentCoroutineB = StartCoroutine(ToggleDoorB());
     }

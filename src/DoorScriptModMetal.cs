@@ -43,6 +43,10 @@ public class DoorScriptModMetal : MonoBehaviour
         {
             StopCoroutine(currentCoroutineA);           
         }
+        if (currentCoroutineB != null)
+        {
+            StopCoroutine(currentCoroutineB);
+        }
         currentCoroutineA = StartCoroutine(ToggleDoorA());
     }
 
@@ -51,6 +55,10 @@ public class DoorScriptModMetal : MonoBehaviour
         if (currentCoroutineB != null)
         {
             StopCoroutine(currentCoroutineB);
+        }
+        if (currentCoroutineA != null)
+        {
+            StopCoroutine(currentCoroutineA);
         }
         currentCoroutineB = StartCoroutine(ToggleDoorB());
     }

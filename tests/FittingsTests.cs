@@ -24,6 +24,12 @@ public class FittingsTests
         Game.Run("click Cellar_Hatch ToggleDoorStopB", "click Iron_Gate ToggleDoorStopA", "wait 0.6");
         Turned(Quaternion.Euler(0f, 0f, 90f), "Cellar Hatch");
         Turned(Quaternion.Euler(0f, -90f, 0f), "Iron Gate");
+
+        // The other lever pulled while they swing shut takes over: each swings open the other way.
+        Game.Run("click Cellar_Hatch ToggleDoorStopB", "click Iron_Gate ToggleDoorStopA", "wait 0.2");
+        Game.Run("click Cellar_Hatch ToggleDoorStopA", "click Iron_Gate ToggleDoorStopB", "wait 0.9");
+        Turned(Quaternion.Euler(0f, 0f, -90f), "Cellar Hatch");
+        Turned(Quaternion.Euler(0f, 90f, 0f), "Iron Gate");
     }
 
     [Fact]

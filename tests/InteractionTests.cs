@@ -65,6 +65,13 @@ public class InteractionTests
     public void EachSideSwingsTheDoorItsOwnWayAndTheNextInteractClosesIt()
     {
         Level();
+        // The other side used mid-swing takes over the swing: the door goes back shut.
+        Use(0, 9, 0);
+        Game.Run("wait 0.1");
+        Use(0, 11.5f, 180);
+        Game.Run("wait 0.6");
+        Assert.Equal(0, Yaw("Hall Door"));
+
         Use(0, 9, 0);
         Game.Run("wait 0.6");
         Assert.Equal(270, Yaw("Hall Door"));
