@@ -88,10 +88,10 @@ public class EnemyChase1 : MonoBehaviour
             // either side of forward; with 60 that is up to 30 degrees left or right.
             if (angle <= viewAngle * 0.5f && angle >= -viewAngle * 0.5f)
             {
-                // Any collider on an obstruction layer between the enemy and the player, within
-                // viewRange, blocks sight.
+                // Any collider on an obstruction layer between the enemy and the player blocks
+                // sight.
                 if (!Physics.Raycast(agent.transform.position, direction, 
-                    viewRange, obstruction))
+                    Vector3.Distance(agent.transform.position, other.transform.position), obstruction))
                 {
                     state = State.CHASE;
                 }
@@ -115,7 +115,7 @@ public class EnemyChase1 : MonoBehaviour
             if (angle <= viewAngle * 0.5f && angle >= -viewAngle * 0.5f)
             {
                 if (!Physics.Raycast(agent.transform.position, direction,
-                    viewRange, obstruction))
+                    Vector3.Distance(agent.transform.position, player.position), obstruction))
                 {
                     setPlayerLastSeen();
                     playerInSight = true;
@@ -141,7 +141,7 @@ public class EnemyChase1 : MonoBehaviour
             float angle = Vector3.Angle(agent.transform.forward, direction);
             if (angle <= viewAngle * 0.5f && angle >= -viewAngle * 0.5f &&
                 !Physics.Raycast(agent.transform.position, direction,
-                    viewRange, obstruction))
+                    Vector3.Distance(agent.transform.position, other.transform.position), obstruction))
             {
                 // The position is stored only if the player was still visible when leaving the
                 // trigger.

@@ -195,5 +195,12 @@ public class GuardTests
             Game.Run("wait 7");
             Assert.Equal("PATROL (-18.00, 0.00, 14.00)", $"{Scenes.Get(guard, "state")} {guard.agent.destination}");
         }
+
+        // Walked west to x = -14, it sees the player ahead at x = -17 though the barracks wall stands 5 m behind.
+        Game.Load("Alpha");
+        Game.Run("wait 2");
+        Game.Stand(-17f, 4f, 0f);
+        Game.Run("wait 0.1");
+        Assert.Equal("CHASE", Scenes.Get(Game.Get<EnemyChase1>("Barracks Guard"), "state").ToString());
     }
 }
