@@ -11,6 +11,7 @@ public class HUDController : MonoBehaviour
 
 	[SerializeField] private float notificationDuration = 3f;
 	private Coroutine notificationRoutine;
+	private Coroutine fadeRoutine;
 
 	private GameManager gm;
 
@@ -48,10 +49,12 @@ public class HUDController : MonoBehaviour
 
 	public void ShowNotification(string message)
 	{
-		// Stopping the previous routine lets a new message replace the current one instead of two
-		// fades fighting over the alpha.
+		// Stopping the previous routine and its fade lets a new message replace the current one
+		// instead of two fades fighting over the alpha.
 		if (notificationRoutine != null)
 			StopCoroutine(notificationRoutine);
+		if (fadeRoutine != null)
+			StopCoroutine(fadeRoutine);
 
 		notificationRoutine = StartCoroutine(NotificationRoutine(message));
 	}
@@ -60,11 +63,11 @@ public class HUDController : MonoBehaviour
 	{
 		notificationText.text = message;
 
-		yield return StartCoroutine(FadeText(0f, 1f, 0.25f));
+		yield return fadeRoutine = StartCoroutine(FadeText(0f, 1f, 0.25f));
 		// WaitForSeconds uses scaled time, so while timeScale is 0 the notification stays on
 		// screen.
 		yield return new WaitForSeconds(notificationDuration);
-		yield return StartCoroutine(FadeText(1f, 0f, 0.5f));
+		yield return fadeRoutine = StartCoroutine(FadeText(1f, 0f, 0.5f));
 	}
 
 	private IEnumerator FadeText(float startAlpha, float endAlpha, float duration)

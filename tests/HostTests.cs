@@ -65,6 +65,10 @@ public class HostTests
         Assert.Equal(1f, Game.Get<TMPro.TMP_Text>("Notification").color.a);
         Game.Run("wait 1");
         Assert.Equal(0f, Game.Get<TMPro.TMP_Text>("Notification").color.a);
+
+        // A second notification while the first fades out stays shown, its fade alone on the alpha.
+        Game.Run("action Interact", "wait 3.4", "action Interact", "wait 1");
+        Assert.Equal(1f, Game.Get<TMPro.TMP_Text>("Notification").color.a);
     }
 
     /// <summary>Steals the vase and the crown, then leaves by the exit gate.</summary>
