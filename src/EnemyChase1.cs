@@ -178,7 +178,6 @@ public class EnemyChase1 : MonoBehaviour
 
     void setPlayerLastSeen()
     {
-        Vector3 pp = this.player.position;
-        lastPlaceSeen = pp; 
+        lastPlaceSeen = player.position;
     }
 }
