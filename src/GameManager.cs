@@ -55,9 +55,9 @@ public class GameManager : Singleton<GameManager>
 			{"StealKingsCrown", new MissionObjective("Steal the King's Crown.", false)}
 		};
 		Debug.Log("Our Objective(s):");
-		foreach (KeyValuePair<string, MissionObjective> loot in objectives)
+		foreach (KeyValuePair<string, MissionObjective> obj in objectives)
 		{
-			Debug.Log(loot.Value.GetDescription());
+			Debug.Log(obj.Value.GetDescription());
 		}
 		// Only loot present in the scene at Start counts toward the totals; keys are counted as
 		// loot too.
