@@ -226,7 +226,7 @@ public class GameManager : Singleton<GameManager>
 	{
 		// Counts items, not value: with 8 loot and 2 keys, 3 left gives 30%. With no loot or keys
 		// in the level this is 0/0, which is NaN.
-		return (((float)lootables.Count + (float)keys.Count) / ((float)numOfLootablesInLevel + (float)numOfKeysInLevel)) * 100;
+		return ((float)(lootables.Count + keys.Count) / (numOfLootablesInLevel + numOfKeysInLevel)) * 100;
 	}
 
 	public float GetLootCollectedPercentage()
