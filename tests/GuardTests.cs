@@ -9,7 +9,7 @@ using static EnemyChase.State;
 public class GuardTests
 {
     static EnemyChase Guard => Game.Get<EnemyChase>("Guard");
-    static Animator Looks => Game.Get<Animator>("Guard");
+    static Animator GuardAnimator => Game.Get<Animator>("Guard");
     static int Count(string sound) => Game.Output.Split('\n').Count(l => l.Contains(sound));
 
     [Fact]
@@ -72,9 +72,9 @@ public class GuardTests
     [Fact]
     public void GuardRunsOnlyWhileChasing()
     {
-        SeenAndLost(() => Assert.True(Looks.GetBool("IsRunning")));
-        Assert.False(Looks.GetBool("IsRunning"));
-        Assert.True(Looks.GetBool("IsWalking"));
+        SeenAndLost(() => Assert.True(GuardAnimator.GetBool("IsRunning")));
+        Assert.False(GuardAnimator.GetBool("IsRunning"));
+        Assert.True(GuardAnimator.GetBool("IsWalking"));
     }
 
     /// <summary>The guard at (gx, gz) facing north, the player at (px, pz) takes one step south.</summary>
@@ -119,7 +119,7 @@ public class GuardTests
     {
         Game.Load("Alpha");
         Game.Run("wait 3");
-        Assert.True(Looks.GetBool("IsWalking"));
+        Assert.True(GuardAnimator.GetBool("IsWalking"));
         int slow = Count("GuardStep");
         Guard.patrolSpeed = 3f;
         Game.Run("wait 3");
@@ -142,7 +142,7 @@ public class GuardTests
         Caught();
         PlayerInput input = Game.Get<PlayerInput>("Player");
         Assert.False(input.actions["Move"].enabled || input.actions["Look"].enabled);
-        Assert.Equal("SwordSlash_Inward", Looks.currentState);
+        Assert.Equal("SwordSlash_Inward", GuardAnimator.currentState);
         Assert.Equal(3, Count("GuardShout") + Count("SwordSlash1") + Count("SwordSlash2"));
         Vector3 at = Guard.transform.position;
         Game.Run("wait 1");
