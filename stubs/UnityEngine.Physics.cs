@@ -33,12 +33,13 @@ namespace UnityEngine
 
         internal override (Vector3 min, Vector3 max) Box(Vector3 position)
         {
+            Quaternion rotation = transform.rotation;
             Vector3 min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue), max = -min;
             for (int corner = 0; corner < 8; corner++)
             {
                 Vector3 local = center;
                 for (int axis = 0; axis < 3; axis++) local[axis] += size[axis] * (((corner >> axis) & 1) - 0.5f);
-                Vector3 p = position + transform.rotation * local;
+                Vector3 p = position + rotation * local;
                 for (int axis = 0; axis < 3; axis++)
                 {
                     min[axis] = MathF.Min(min[axis], p[axis]);
